@@ -1,0 +1,181 @@
+namespace UFIDA.U8.Portal.Proxy.MagicLibrary
+{
+	using System;
+	using System.Drawing;
+	using Crownwood.DotNetMagic.Controls;
+	using Crownwood.DotNetMagic.Common;
+	using Crownwood.DotNetMagic.Docking;
+	using UFIDA.U8.Portal.Common;
+	using UFIDA.U8.Portal.Proxy.UFPortalProxy;
+	using UFIDA.U8.Portal.Toolbar;
+	using UFIDA.U8.Portal.Proxy.supports;
+
+
+	using UFIDA.U8.Portal.Framework.Actions;
+
+	/// <summary>
+	/// Summary description for BacchusButtonCommand.
+	/// </summary>
+	public class BacchusButtonCommand:Crownwood.DotNetMagic.Controls.Command.ButtonCommand, IActionDelegate
+	{
+		ButtonInfo _btnInfo;
+		IAction _action;
+		private ToolbarSubjectWrap _tsb;
+		private int _formHandle;
+		private string _actionSet = "";
+
+		private const string TAG_ACTIONSET = "ACTIONSET";
+		public BacchusButtonCommand(ButtonInfo btnInfo,int formHandle, ToolbarSubjectWrap tsb)
+		{
+			_btnInfo = btnInfo;
+			_tsb = tsb;
+			_formHandle = formHandle;
+			UpdateBtnInfo();
+		}
+
+
+		/// <summary>
+		/// This overload sets nothing, so _btnInfo and _tsb stay null and ID, Tag, Key or a click
+		/// will throw.
+		/// </summary>
+		public BacchusButtonCommand(ToolbarActionEntry tbe, ToolbarSubjectWrap tsw)
+		{
+
+		}
+
+		public void UpdateButton(ButtonInfo btnInfo)
+		{
+			_btnInfo = btnInfo;
+			UpdateBtnInfo();
+		}
+		/// <summary>
+		/// Errors are shown in a message box rather than thrown, so a bad button leaves the command
+		/// partly updated.
+		/// </summary>
+		private void UpdateBtnInfo()
+		{
+			try{
+				// Caption, tooltip and tag are cloned so later changes to the form's strings do
+				// not show through.
+				base.Text=(string)((_ButtonInfo)(_btnInfo)).Caption.Clone();
+				base.Tooltip=(string)((_ButtonInfo)(_btnInfo)).Tooltip.Clone();
+				base.Visible=((_ButtonInfo)(_btnInfo)).Visible;
+				base.Enabled=((_ButtonInfo)(_btnInfo)).Enabled;
+				Type constType = typeof(ToolbarConst.IconConst);
+
+				System.Reflection.FieldInfo[] fields = constType.GetFields();
+				// The button's Image names a static field of IconConst; the field's value is the
+				// key passed to ImageManager. If no field matches, the old image stays.
+				foreach(System.Reflection.FieldInfo field in fields)
+				{
+					if(field.IsStatic)
+					{
+						if(field.Name == ((_ButtonInfo)(_btnInfo)).Image)
+						{
+							base.Image=(System.Drawing.Image)ImageManager.GetImage((string)field.GetValue(field));
+							break;
+						}
+					}
+				}
+				// set action set.
+				_actionSet = GetActionSetStr((string)((_ButtonInfo)(_btnInfo)).Tag.Clone()) ;
+
+			}
+			catch(Exception e)
+			{
+				System.Windows.Forms.MessageBox.Show(e.Message);
+			}
+		}
+
+		private string GetActionSetStr(string tag)
+		{
+			// Split treats each '&' as a separator, not the whole "&&&", which is why empty pieces
+			// are skipped.
+			string[] tags = tag.Split("&&&".ToCharArray());
+			foreach(string t in tags)
+			{
+				if(t == "") continue;
+				// The prefix check ignores case, but the substring keeps the original case.
+				if(t.ToUpper().StartsWith(TAG_ACTIONSET))
+				{
+					// Skips the prefix and one separator character: "ACTIONSET=Edit" gives "Edit".
+					// A piece that is exactly "ACTIONSET" throws.
+					return t.Substring(TAG_ACTIONSET.Length+1);
+				}
+			}
+			return "";
+		}
+
+		public IAction Action
+		{
+			get
+			{
+				return _action;
+			}
+		}
+
+		public string ID
+		{
+			get
+			{
+				return ((_ButtonInfo)(_btnInfo)).ID;
+			}
+		}
+
+		public string Tag
+		{
+			get
+			{
+				return ((_ButtonInfo)(_btnInfo)).Tag;
+			}
+		}
+
+		public string Key
+		{
+			get
+			{
+				return ((_ButtonInfo)(_btnInfo)).Key;
+			}
+		}
+
+		public string ActionSet
+		{
+			get{return _actionSet;}
+		}
+		
+		public UFIDA.U8.Portal.Proxy.UFPortalProxy.ButtonInfo ButtonInfo
+		{
+			get{return _btnInfo;}
+		}
+
+		/// <summary>
+		/// The base click runs first, then the click is sent back to the form by reference.
+		/// </summary>
+		protected override void OnClick()
+		{
+			base.OnClick();
+			_tsb.RaiseButtonClickEvent(ref _btnInfo);
+		}
+
+		public int FormHandle
+		{
+			get
+			{
+				return _formHandle;
+			}
+		}
+
+		#region IActionDelegate  Members
+
+
+		public void Run(IAction action)
+		{
+		}
+
+		public void SelectionChanged(IAction action, UFIDA.U8.Portal.Common.Core.ISelection selection)
+		{
+		}
+
+		#endregion
+	}
+}

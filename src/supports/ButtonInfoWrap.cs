@@ -1,0 +1,105 @@
+namespace UFIDA.U8.Portal.Proxy.supports {
+	using System;
+	using UFIDA.U8.Portal.Proxy.UFPortalProxy;
+
+
+	/// <summary>
+	/// Summary description for ButtonInfoWrap.
+	/// </summary>
+	public class ButtonInfoWrap:ButtonInfo {
+		public ButtonInfo _btnInfo = null;
+		public ButtonInfoWrap(ButtonInfo btnInfo) {
+			_btnInfo = btnInfo;
+		}
+
+		public UFPortalProxy.ButtonInfo ButtonInfo
+		{
+			get
+			{
+				return _btnInfo;
+			}
+		}
+
+		public string get_Image() {
+			// Empty values return "" directly; others are cloned so callers get their own string.
+			return ((_ButtonInfo)_btnInfo).Image=="" ? "":((string)((_ButtonInfo)_btnInfo).Image.Clone());
+		}
+
+		/// <summary>
+		/// All setters ignore their argument; the wrapper is read-only over the wrapped button.
+		/// </summary>
+		public void set_Image(ref string img) {
+		}
+
+		public short get_Index() {
+			return ((_ButtonInfo)_btnInfo).Index;
+		}
+
+		public int get_MsgDispatcherHandle() {
+			return (((_ButtonInfo)_btnInfo)).MsgDispatcherHandle;
+		}
+
+		public void set_MsgDispatcherHandle(ref int handle) {
+		}
+
+		public string get_Key() {
+			return ((_ButtonInfo)_btnInfo).Key=="" ? "":((string)((_ButtonInfo)_btnInfo).Key.Clone());
+		}
+
+		public void set_Key(ref string key) {
+		}
+
+		public bool get_Visible() {
+			return ((_ButtonInfo)_btnInfo).Visible;
+		}
+
+		public void set_Visible(ref bool visible) {
+		}
+
+		public string get_ID() {
+			return ((_ButtonInfo)_btnInfo).ID=="" ? "":((string)((_ButtonInfo)_btnInfo).ID.Clone());
+		}
+
+		public void set_ID(ref string id) {
+		}
+
+		public string get_Tag() {
+			return ((_ButtonInfo)_btnInfo).Tag=="" ? "":((string)((_ButtonInfo)_btnInfo).Tag.Clone());
+		}
+
+		public void set_Tag(ref string tag) {
+		}
+
+		public string get_Caption() {
+			return ((_ButtonInfo)_btnInfo).Caption=="" ? "":((string)((_ButtonInfo)_btnInfo).Caption.Clone());
+		}
+
+		public void set_Caption(ref string caption) {
+		}
+
+		public string get_Tooltip() {
+			return ((_ButtonInfo)_btnInfo).Tooltip=="" ? "":((string)((_ButtonInfo)_btnInfo).Tooltip.Clone());
+		}
+
+		public void set_Tooltip(ref string tooltip) {
+		}
+
+		public bool get_Enabled() {
+			return ((_ButtonInfo)_btnInfo).Enabled;
+		}
+
+		public void set_Enabled(ref bool enable) {
+		}
+
+		public ToolButtonSyle Style {
+			get {
+				return ((_ButtonInfo)_btnInfo).Style;
+			}
+			// Assignments to Style are ignored.
+			set {
+			}
+		}
+		//add event
+		public event __ButtonInfo_PropertyChangedEventHandler PropertyChanged;
+	}
+}
