@@ -8,7 +8,6 @@ using UFIDA.U8.Portal.Proxy.supports;
 using UFIDA.U8.Portal.Toolbar;
 using UFIDA.U8.Portal.Framework.MainFrames;
 using UFIDA.U8.Portal.Framework.Internals;
-using UFPortalProxyInterface;
 using UFIDA.U8.Portal.Proxy.editors;
 namespace UFIDA.U8.Portal.Proxy.Actions
 {
@@ -62,7 +61,7 @@ namespace UFIDA.U8.Portal.Proxy.Actions
             {
                 // The icon file name is the button's Image id with ".gif" appended. For example,
                 // id "save" loads "save.gif".
-                return ImageManager.GetImage(id + ".gif");
+                return IconManager.GetImage(id + ".gif");
             }
             catch (Exception exc)
             {

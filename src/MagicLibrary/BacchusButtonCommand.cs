@@ -3,8 +3,6 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 	using System;
 	using System.Drawing;
 	using Crownwood.DotNetMagic.Controls;
-	using Crownwood.DotNetMagic.Common;
-	using Crownwood.DotNetMagic.Docking;
 	using UFIDA.U8.Portal.Common;
 	using UFIDA.U8.Portal.Proxy.UFPortalProxy;
 	using UFIDA.U8.Portal.Toolbar;
@@ -72,7 +70,7 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 					{
 						if(field.Name == ((_ButtonInfo)(_btnInfo)).Image)
 						{
-							base.Image=(System.Drawing.Image)ImageManager.GetImage((string)field.GetValue(field));
+							base.Image=(System.Drawing.Image)IconManager.GetImage((string)field.GetValue(field));
 							break;
 						}
 					}

@@ -3,7 +3,6 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 	using System;
 	using System.Windows.Forms;
 	using Crownwood.DotNetMagic.Controls;
-	using Crownwood.DotNetMagic.Docking;
 
 	using UFIDA.U8.Portal.Proxy.supports;
 	using UFIDA.U8.Portal.Proxy.UFPortalProxy;

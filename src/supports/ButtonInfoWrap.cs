@@ -20,10 +20,10 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 			}
 		}
 
-		public string get_Image() {
+		public string Image { get {
 			// Empty values return "" directly; others are cloned so callers get their own string.
 			return ((_ButtonInfo)_btnInfo).Image=="" ? "":((string)((_ButtonInfo)_btnInfo).Image.Clone());
-		}
+		}}
 
 		/// <summary>
 		/// All setters ignore their argument; the wrapper is read-only over the wrapped button.
@@ -31,62 +31,62 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 		public void set_Image(ref string img) {
 		}
 
-		public short get_Index() {
+		public short Index { get {
 			return ((_ButtonInfo)_btnInfo).Index;
-		}
+		}}
 
-		public int get_MsgDispatcherHandle() {
+		public int MsgDispatcherHandle { get {
 			return (((_ButtonInfo)_btnInfo)).MsgDispatcherHandle;
-		}
+		}}
 
 		public void set_MsgDispatcherHandle(ref int handle) {
 		}
 
-		public string get_Key() {
+		public string Key { get {
 			return ((_ButtonInfo)_btnInfo).Key=="" ? "":((string)((_ButtonInfo)_btnInfo).Key.Clone());
-		}
+		}}
 
 		public void set_Key(ref string key) {
 		}
 
-		public bool get_Visible() {
+		public bool Visible { get {
 			return ((_ButtonInfo)_btnInfo).Visible;
-		}
+		}}
 
 		public void set_Visible(ref bool visible) {
 		}
 
-		public string get_ID() {
+		public string ID { get {
 			return ((_ButtonInfo)_btnInfo).ID=="" ? "":((string)((_ButtonInfo)_btnInfo).ID.Clone());
-		}
+		}}
 
 		public void set_ID(ref string id) {
 		}
 
-		public string get_Tag() {
+		public string Tag { get {
 			return ((_ButtonInfo)_btnInfo).Tag=="" ? "":((string)((_ButtonInfo)_btnInfo).Tag.Clone());
-		}
+		}}
 
 		public void set_Tag(ref string tag) {
 		}
 
-		public string get_Caption() {
+		public string Caption { get {
 			return ((_ButtonInfo)_btnInfo).Caption=="" ? "":((string)((_ButtonInfo)_btnInfo).Caption.Clone());
-		}
+		}}
 
 		public void set_Caption(ref string caption) {
 		}
 
-		public string get_Tooltip() {
+		public string Tooltip { get {
 			return ((_ButtonInfo)_btnInfo).Tooltip=="" ? "":((string)((_ButtonInfo)_btnInfo).Tooltip.Clone());
-		}
+		}}
 
 		public void set_Tooltip(ref string tooltip) {
 		}
 
-		public bool get_Enabled() {
+		public bool Enabled { get {
 			return ((_ButtonInfo)_btnInfo).Enabled;
-		}
+		}}
 
 		public void set_Enabled(ref bool enable) {
 		}

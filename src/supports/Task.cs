@@ -17,12 +17,9 @@ using System.Drawing.Imaging;
 using Crownwood.DotNetMagic.Controls;
 using UFIDA.U8.Portal.Framework.Internals;
 using UFIDA.U8.Portal.Framework;
-using UFIDA.U8.Portal.Framework.Envrionments;
 using UFIDA.U8.Portal.Proxy.editors;
 using UFIDA.U8.Portal.Proxy.UFPortalProxy;
-using UFIDA.U8.Portal.Proxy.toolbars;
 using UFIDA.U8.Portal.Toolbar;
-using UFIDA.U8.Portal.Proxy.sys;
 
 using log4net;
 

@@ -8,11 +8,9 @@
 using System;
 using UFIDA.U8.Portal.Framework.MainFrames;
 
-using UFIDA.U8.Portal.Proxy.supports.Events;
 using UFIDA.U8.Portal.Proxy.UFPortalProxy;
 using VBDataType=UFIDA.U8.Portal.Proxy.UFPortalProxy;
 using System.Collections;
-using UFIDA.U8.Portal.Proxy.sys;
 
 namespace UFIDA.U8.Portal.Proxy.supports
 {

@@ -6,7 +6,6 @@ using UFIDA.U8.Portal.Common.Core;
 using UFIDA.U8.Portal.Proxy.editors;
 using UFIDA.U8.Portal.Proxy.supports.vb;
 using System.Windows.Forms;
-using SelsaRo.U8.Framework.LoginContext;
 
 namespace UFIDA.U8.Portal.Proxy.supports
 {

@@ -74,7 +74,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 			// from the same constant in each half.
 			OS.SendMessageA(new IntPtr(hParentHandle), WM_CHANGEUISTATE,
 				new IntPtr(makeLong((Int16)2, (Int16)2)), IntPtr.Zero);
-			Portal.Common.Core.OS.RECT rect = new Portal.Common.Core.OS.RECT(); //获取窗体rect
+			OS.RECT rect = new OS.RECT(); //获取窗体rect
 			OS.GetWindowRect(new IntPtr(hParentHandle), ref rect);
 			// The child is placed at 0,0 with the parent's outer width and height. GetWindowRect
 			// includes the borders, so the child can be larger than the parent's client area.
@@ -96,7 +96,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 			OS.SetParent(hChildHandle, hParentHandle);
 			OS.SendMessageA(hParentHandle, WM_CHANGEUISTATE,
 				new IntPtr(makeLong((Int16)2, (Int16)2)), IntPtr.Zero);
-			Portal.Common.Core.OS.RECT rect = new Portal.Common.Core.OS.RECT(); //获取窗体rect
+			OS.RECT rect = new OS.RECT(); //获取窗体rect
 			OS.GetWindowRect(hParentHandle, ref rect);
 			OS.SetWindowPos(hChildHandle, IntPtr.Zero, 0, 0, rect.right - rect.left, rect.bottom - rect.top,
 										SWP_NOZORDER | SWP_NOACTIVATE | SWP_ASYNCWINDOWPOS);
@@ -108,12 +108,12 @@ namespace UFIDA.U8.Portal.Proxy.supports
 		/// </summary>
 		public static void sendData(IntPtr hWnd, string sData)
 		{
-			Portal.Common.Core.OS.COPYDATASTRUCT cds;
+			OS.COPYDATASTRUCT cds;
 			// The value 100 is fixed, and the receiver sees it in COPYDATASTRUCT.dwData.
 			cds.dwData = new IntPtr(100);
 			cds.lpData = sData;
 			cds.cbData = System.Text.Encoding.Default.GetBytes(sData).Length + 1;
-			Portal.Common.Core.OS.CopyDataSendMessage(hWnd, WM_COPYDATA, 0, ref cds);
+			OS.CopyDataSendMessage(hWnd, WM_COPYDATA, 0, ref cds);
 		}
 
 		public static void DockWindow(int clildHwnd, int parentHwnd)
@@ -127,7 +127,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 		/// <param name="parentHwnd"></param>
 		public static void DockWindow(IntPtr clildHwnd, IntPtr parentHwnd)
 		{
-			Portal.Common.Core.OS.RECT rect = new Portal.Common.Core.OS.RECT();
+			OS.RECT rect = new OS.RECT();
 			OS.GetWindowRect(parentHwnd, ref rect);
 			// This only resizes the window. It does not re-parent it or change its style, so the
 			// window should already be a child of parentHwnd.
