@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
@@ -59,7 +60,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
         public event ToolClickEventHandler ToolClick;
 
-        internal string State => string.Join("/", Key, SharedProps.Caption, SharedProps.ToolTipText, SharedProps.Enabled,
+        internal string State => string.Join("/", RuntimeHelpers.GetHashCode(this), Key, SharedProps.Caption, SharedProps.ToolTipText, SharedProps.Enabled,
             SharedProps.Visible, SharedProps.AppearancesSmall.Appearance.Image?.GetHashCode());
 
         internal ToolStripButton CreateButton()
