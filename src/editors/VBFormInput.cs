@@ -76,6 +76,7 @@ namespace UFIDA.U8.Portal.Proxy.editors {
 			_tsb = new ToolbarSubjectWrap(tsb);
 			business.SettoolbarSubject(ref tsb);
 			_tsb.ButtonsChange += new ButtonsChange(_tsb_ButtonsChange);
+			_tsb.ButtonChangeEx += new ButtonChangeEx(_tsb_ButtonChangeEx);
 		}
 
 		private void _tsb_ButtonChangeEx(ButtonChangeType changeType, ButtonInfo btnInfo)
