@@ -212,9 +212,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
         /// <summary>
         /// Resolves the run object on first use and returns false when TaskManager has none for
-        /// _objKey. Login objects derived from DllLoginable get the subsystem ID before Login runs;
-        /// IsSubclassOf matches strict subclasses only, so an object whose type is exactly
-        /// DllLoginable does not get it.
+        /// _objKey. A DllLoginable login object gets the subsystem ID before Login runs.
         /// </summary>
         public bool  Login()
         {
@@ -231,7 +229,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 Object o = UFIDA.U8.Portal.Proxy.Login.LoginObject;
                 if (log.IsDebugEnabled) log.Debug("Begin Login");
                 // 判断_login是否为DLLLoginable
-                if (this._login.GetType().IsSubclassOf(typeof(DllLoginable)))
+                if (this._login is DllLoginable)
                 {
 
                     ((DllLoginable)this._login).SubSysID = this._subSysID;
