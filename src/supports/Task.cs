@@ -361,8 +361,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
         /// <summary>
         /// For the dialog editor the form is raised to the top and recorded as the modal handle;
         /// here the descriptor comes from wrap.Input rather than Inputs[sKey], and the editor ID is
-        /// also written to this task's own _input, which therefore must have been set through
-        /// Input. Exceptions are shown in a message box instead of propagating back to the COM
+        /// also written to wrap.Input. Exceptions are shown in a message box instead of propagating back to the COM
         /// caller.
         /// </summary>
         void Task_ShowInEditorEventEx(VBBusinessWrap wrap, string sKey, ref string sEditorID)
@@ -374,7 +373,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 {
                     WindowAdaptor.SetWindowTop(new IntPtr((wrap.Input as VBFormInput).VBFormDescriptor.Handle));
                     _modalFormHandle = new IntPtr((wrap.Input as VBFormInput).VBFormDescriptor.Handle);
-                    ((VBFormInput)_input).EditorID = sEditorID;
+                    ((VBFormInput)wrap.Input).EditorID = sEditorID;
                 }
                 (wrap.Inputs[sKey] as VBFormInput).EditorID = sEditorID;
                 ShowInEditor(sEditorID);
