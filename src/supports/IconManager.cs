@@ -12,13 +12,13 @@ namespace UFIDA.U8.Portal.Proxy.supports{
 
 
 		/// <summary>
-		/// The image id is ignored; every call loads a new bitmap of ICON_ADD from the program
-		/// folder, and the caller owns it.
+		/// Every call loads a new bitmap of the icon file imageID from Portal.ICONS_PATH, and the
+		/// caller owns it.
 		/// </summary>
 		public static Image GetImage(string imageID)
 		{
 
-			string path = (AppDomain.CurrentDomain.BaseDirectory + ICON_ADD);
+			string path = (Portal.ICONS_PATH + imageID);
 			return new Bitmap(path);
 		}		
 	}
