@@ -43,8 +43,7 @@ namespace UFIDA.U8.Portal.Proxy
 
         public ToolControl[] GetActiveToolbars(Type toolbarType, int activeFormHandle)
         {
-            // This always returns null.
-            return null;
+            return GetToolbars(toolbarType, activeFormHandle);
         }
         public ToolControl[] GetToolbars(Type toolbarType)
         {
