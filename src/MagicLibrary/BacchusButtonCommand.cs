@@ -33,12 +33,18 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 
 
 		/// <summary>
-		/// This overload sets nothing, so _btnInfo and _tsb stay null and ID, Tag, Key or a click
-		/// will throw.
+		/// Takes the button that the entry stands for, by its ID, from the form's toolbar subject.
 		/// </summary>
 		public BacchusButtonCommand(ToolbarActionEntry tbe, ToolbarSubjectWrap tsw)
 		{
-
+			_tsb = tsw;
+			_formHandle = tbe.FormHandle;
+			for(int i = 1; i <= tsw.get_ButtonCount() && _btnInfo == null; i++)
+			{
+				ButtonInfo btnInfo = tsw.get_Buttons(ref i);
+				if(((_ButtonInfo)btnInfo).ID == tbe.ID) _btnInfo = btnInfo;
+			}
+			UpdateBtnInfo();
 		}
 
 		public void UpdateButton(ButtonInfo btnInfo)

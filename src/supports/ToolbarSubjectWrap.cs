@@ -195,7 +195,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
         public ButtonInfo get_Buttons(ref int index)
         {
-            return null;
+            return _tlbSubject.get_Buttons(ref index);
         }
 
 
