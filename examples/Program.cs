@@ -19,7 +19,7 @@ namespace Example
         {
             Portal.ICONS_PATH = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "icons") + Path.DirectorySeparatorChar;
             MainFrameForm frame = new MainFrameForm();
-            frame.Load += delegate
+            frame.Shown += delegate
             {
                 if (!Login.DoLogin())
                 {

@@ -53,7 +53,8 @@ namespace Demo
                 }
                 _business.RegisterForm(ref key, ref formObj, ref vfd);
                 string editorID = dialog ? "UFIDA.U8.Portal.Proxy.editors.DialogEditor" : "UFIDA.U8.Portal.Proxy.editors.VoucherEditor";
-                form.Show();
+                if (dialog)
+                    form.Show();
                 _business.ShowInEditor(ref key, ref editorID);
             });
             return form;
@@ -70,7 +71,7 @@ namespace Demo
             Controls.AddRange(new Control[] { Input, change, Dispatcher });
         }
 
-        /// <summary>What the user types; unsaved input keeps the form open.</summary>
+        /// <summary>What the user types; while it holds unsaved input the form stays open.</summary>
         public TextBox Input { get; } = new TextBox { Dock = DockStyle.Top };
 
         public KeyLabel Dispatcher { get; } = new KeyLabel { Dock = DockStyle.Top, Text = "No button clicked yet" };
@@ -102,7 +103,7 @@ namespace Demo
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
-            e.Cancel = Input.Modified;
+            e.Cancel = Input.Text.Length > 0;
             base.OnFormClosing(e);
         }
     }
