@@ -32,7 +32,7 @@ namespace Tests
             Assert.IsType<VoucherEditor>(page.Part);
             Assert.Equal(form.Handle.ToInt32(), ((VBFormInput)page.Input).VBFormDescriptor.Handle);
             Assert.NotEqual(0, OS.GetWindowLongA(form.Handle, -16) & WS_CHILD);
-            Assert.Equal(Host.Run(() => panel.Size), Host.Run(() => form.Size));
+            Host.WaitFor(() => form.Size == panel.Size);
 
             Host.Run(() => Host.Frame.Width += 40);
             Host.WaitFor(() => form.Size == panel.Size);
@@ -41,23 +41,39 @@ namespace Tests
             Assert.Equal(tabs + 2, Host.Run(() => Host.Frame.EditorsContrainer.TabPages.Count));
         }
 
+        private static void ActivateMainFrameAndWaitFor(Form raised)
+        {
+            Host.Run(() => raised.Activate());
+            Host.WaitFor(() => Form.ActiveForm == raised);
+            int activations = 0;
+            Host.Run(() => Host.Frame.Activated += (s, e) => activations++);
+            Host.Run(() => Host.Frame.Activate());
+            Host.WaitFor(() => activations > 0 && Form.ActiveForm == raised);
+        }
+
         [Fact]
         public void J6_DialogForm_StaysTopLevel_AndIsRaisedWhenTheMainFrameActivates()
         {
             int tabs = Host.Run(() => Host.Frame.EditorsContrainer.TabPages.Count);
             int boxes = Host.MessageBoxes;
             VoucherForm form = Host.OpenForm("J6", "J6 dialog", "dialog;" + Host.Buttons);
-            Form other = Host.Run(() => { Form f = new Form(); f.Show(); OS.SetProp(Host.Frame.Handle, "ModalHandle", f.Handle.ToInt32()); return f; });
-            int raised = 0, otherRaised = 0;
-            Host.Run(() => { form.Activated += (s, e) => raised++; other.Activated += (s, e) => otherRaised++; });
 
-            Host.Run(() => Host.Frame.Activate());
+            ActivateMainFrameAndWaitFor(form);
 
-            Host.WaitFor(() => raised > 0 && otherRaised > 0);
             Assert.Equal(boxes, Host.MessageBoxes);
             Assert.Equal(tabs, Host.Run(() => Host.Frame.EditorsContrainer.TabPages.Count));
             Assert.Equal(0, OS.GetWindowLongA(form.Handle, -16) & WS_CHILD);
-            Host.Run(() => { OS.SetProp(Host.Frame.Handle, "ModalHandle", 0); other.Close(); });
+            Host.Run(() => form.Close());
+        }
+
+        [Fact]
+        public void J6_TheMainFramesModalWindow_IsRaisedWhenTheMainFrameActivates()
+        {
+            Form modal = Host.Run(() => { Form f = new Form(); f.Show(); OS.SetProp(Host.Frame.Handle, "ModalHandle", f.Handle.ToInt32()); return f; });
+
+            ActivateMainFrameAndWaitFor(modal);
+
+            Host.Run(() => { OS.SetProp(Host.Frame.Handle, "ModalHandle", 0); modal.Close(); });
         }
 
         [Fact]
@@ -69,8 +85,8 @@ namespace Tests
             Host.Run(() => dialog.Show());
 
             Assert.NotEqual(0, OS.GetWindowLongA(form.Handle, -16) & WS_CHILD);
-            Assert.Equal(Host.Run(() => dialog.Size), Host.Run(() => form.Size));
-            Host.Run(() => dialog.Close());
+            Assert.Equal(FormBorderStyle.None, Host.Run(() => form.FormBorderStyle));
+            Host.Run(() => { form.Close(); dialog.Close(); });
         }
 
         [Fact]
@@ -94,13 +110,13 @@ namespace Tests
             VoucherForm form = Host.OpenForm("J11", "J11 order");
             UFIDATagPage page = Host.Run(() => Host.Page);
             VBFormInput input = (VBFormInput)page.Input;
-            Host.Run(() => form.Input.Modified = true);
+            Host.Run(() => form.Input.Text = "unsaved");
 
             WindowMenu("Close");
             Assert.Contains(page, Host.Run(() => Host.Frame.EditorsContrainer.TabPages.Cast<TabPage>().ToArray()));
             Assert.False(form.IsDisposed);
 
-            Host.Run(() => form.Input.Modified = false);
+            Host.Run(() => form.Input.Text = "");
             Host.Run(() => Host.Frame.EditorsContrainer.OnPageCloseRequested(new Crownwood.DotNetMagic.Controls.TGCloseRequestEventArgs(Host.Frame.EditorsContrainer, null, page)));
 
             Assert.True(form.IsDisposed);

@@ -27,13 +27,14 @@ namespace Tests
             + "query,Query,ACTIONSET=ISearch&&&TOOLBARTYPE=PortalToolbar&&&POSITION=4,4,query;"
             + "delete,Delete,ACTIONSET=IDeal&&&TOOLBARTYPE=PortalToolbar&&&POSITION=5,5,delete";
 
+        public static readonly string Icons = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Host).Assembly.Location), "icons") + "/";
         public static readonly MainFrameForm Frame;
         private static int messageBoxes;
 
         static Host()
         {
             Environment.SetEnvironmentVariable("PORTAL_CONNSTRING", "Server=localhost");
-            Portal.ICONS_PATH = AppDomain.CurrentDomain.BaseDirectory + "icons/";
+            Portal.ICONS_PATH = Icons;
             ManualResetEvent ready = new ManualResetEvent(false);
             MainFrameForm frame = null;
             Thread ui = new Thread(() =>

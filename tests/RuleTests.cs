@@ -18,7 +18,7 @@ namespace Tests
         [InlineData("ACTIONSET=Other", typeof(VBAction))]
         public void ActionController_GroupsAButtonByItsActionSetInAnyCase(string tag, System.Type actionType)
         {
-            Portal.ICONS_PATH = System.AppDomain.CurrentDomain.BaseDirectory + "icons/";
+            Portal.ICONS_PATH = Host.Icons;
             ButtonInfo button = new ButtonInfoClass { ID = "b", Tag = tag, Image = "add", Index = 4 };
 
             VBAction action = (VBAction)new ActionController(new VBFormInput()).GetAction(new ButtonInfoWrap(button));

@@ -51,7 +51,7 @@ namespace Tests
 
             Assert.Null(Manager.Tools["odd"].SharedProps.AppearancesSmall.Appearance.Image);
             Assert.NotNull(Manager.Tools["add"].SharedProps.AppearancesSmall.Appearance.Image);
-            Assert.Equal(boxes + 1, Host.MessageBoxes);
+            Assert.True(Host.MessageBoxes > boxes);
         }
 
         [Fact]

@@ -111,6 +111,7 @@ namespace Tests
                 OS.SetProp(parent.Handle, "ModalHandle", 7);
                 Assert.Equal(new IntPtr(7), WindowAdaptor.GetProp(parent.Handle, "ModalHandle"));
                 IntPtr closed = parent.Handle;
+                child.Close();
                 parent.Close();
                 Assert.Equal(IntPtr.Zero, WindowAdaptor.GetProp(closed, "ModalHandle"));
             });
