@@ -361,8 +361,8 @@ namespace UFIDA.U8.Portal.Proxy.supports
         /// <summary>
         /// For the dialog editor the form is raised to the top and recorded as the modal handle;
         /// here the descriptor comes from wrap.Input rather than Inputs[sKey], and the editor ID is
-        /// also written to wrap.Input. Exceptions are shown in a message box instead of propagating back to the COM
-        /// caller.
+        /// also written to wrap.Input. Exceptions are shown in a message box instead of propagating
+        /// back to the COM caller.
         /// </summary>
         void Task_ShowInEditorEventEx(VBBusinessWrap wrap, string sKey, ref string sEditorID)
         {
