@@ -73,11 +73,9 @@ namespace Crownwood.DotNetMagic.Controls
     {
         public TGCloseRequestEventArgs(TabbedGroups leaf, object control, TabPage tabPage)
         {
-            Leaf = leaf;
             TabPage = tabPage;
         }
 
-        public TabbedGroups Leaf { get; }
         public TabPage TabPage { get; }
     }
 

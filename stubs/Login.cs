@@ -10,7 +10,6 @@ namespace SelsaRo.U8.Framework.Login.UI
     public class LoginInfo
     {
         public string ConnString { get; set; }
-        public string User { get; set; }
     }
 
     public class clsLogin
@@ -24,7 +23,7 @@ namespace SelsaRo.U8.Framework.Login.UI
         public bool login(string user)
         {
             string connString = Environment.GetEnvironmentVariable("PORTAL_CONNSTRING");
-            _loginInfo = string.IsNullOrEmpty(connString) ? null : new LoginInfo { ConnString = connString, User = user };
+            _loginInfo = string.IsNullOrEmpty(connString) ? null : new LoginInfo { ConnString = connString };
             userToken = _loginInfo == null ? null : user + ":" + Guid.NewGuid();
             return _loginInfo != null;
         }
@@ -33,7 +32,7 @@ namespace SelsaRo.U8.Framework.Login.UI
         {
             if (_loginInfo == null)
                 return false;
-            _subLogins[user] = new LoginInfo { ConnString = _loginInfo.ConnString, User = user };
+            _subLogins[user] = _loginInfo;
             return true;
         }
 

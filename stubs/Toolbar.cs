@@ -59,12 +59,10 @@ namespace UFIDA.U8.Portal.Toolbar
         {
             ID = id;
             FormHandle = formHandle;
-            ActionDelegate = actionDelegate;
         }
 
         public string ID { get; }
         public int FormHandle { get; }
-        public IActionDelegate ActionDelegate { get; }
     }
 
     /// <summary>The action entries of a toolbar, one per form and button ID.</summary>

@@ -13,18 +13,12 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-    public enum ToolDisplayStyle { Default, ImageOnlyOnToolbars, TextOnlyAlways, ImageAndText }
+    public enum ToolDisplayStyle { ImageAndText }
 
     public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);
 
     public class ToolClickEventArgs : EventArgs
     {
-        public ToolClickEventArgs(ButtonTool tool)
-        {
-            Tool = tool;
-        }
-
-        public ButtonTool Tool { get; }
     }
 
     public class Appearance
@@ -66,7 +60,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal ToolStripButton CreateButton()
         {
             return new ToolStripButton(SharedProps.Caption, SharedProps.AppearancesSmall.Appearance.Image,
-                (s, e) => ToolClick?.Invoke(this, new ToolClickEventArgs(this)))
+                (s, e) => ToolClick?.Invoke(this, new ToolClickEventArgs()))
             {
                 Name = Key,
                 ToolTipText = SharedProps.ToolTipText,
