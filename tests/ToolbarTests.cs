@@ -32,8 +32,9 @@ namespace Tests
             Assert.Equal(new[] { "copy", "save" }, Toolbar(typeof(CommonAction)).Tools);
             Assert.Equal(new[] { "query" }, Toolbar(typeof(SearchAction)).Tools);
             Assert.Equal(new[] { "delete" }, Toolbar(typeof(DealAction)).Tools);
-            Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { typeof(CommonAction), typeof(SearchAction), typeof(EditAction), typeof(DealAction) }.Select(t => Toolbar(t).DockedRow));
-            Assert.Equal(new[] { 0, 1, 0, 1 }, new[] { typeof(CommonAction), typeof(SearchAction), typeof(EditAction), typeof(DealAction) }.Select(t => Toolbar(t).DockedColumn));
+            Type[] groups = { typeof(CommonAction), typeof(SearchAction), typeof(EditAction), typeof(DealAction) };
+            Assert.Equal(new[] { 0, 0, 1, 1 }, groups.Select(t => Toolbar(t).DockedRow));
+            Assert.Equal(new[] { 0, 1, 0, 1 }, groups.Select(t => Toolbar(t).DockedColumn));
             ButtonTool save = Manager.Tools["save"];
             Assert.Equal("Save", save.SharedProps.Caption);
             Assert.Equal("Save", save.SharedProps.ToolTipText);
