@@ -123,8 +123,7 @@ namespace UFIDA.U8.Portal.Proxy
                 VBAction vag = enActionQueue.GetKeybyIndex(i);
                 if (vag != null)
                 {
-                    // This expects only VBAction subclasses. A plain VBAction never gets its
-                    // toolbar counted in MaxIndex.
+                    // A plain VBAction is placed on its own VBAction toolbar.
                     _manager.Toolbars[vag.GetType().ToString()].Tools.
                     AddTool(vag.Id);
                 }
@@ -278,10 +277,8 @@ namespace UFIDA.U8.Portal.Proxy
 
             public override int Add(object value)
             {
-                // IsSubclassOf is false for VBAction itself, so plain VBActions do not raise
-                // MaxIndex.
-                if (value.GetType().IsSubclassOf(typeof
-                    (UFIDA.U8.Portal.Proxy.Actions.VBAction)))
+                // Every VBAction, plain or of an action group, raises MaxIndex.
+                if (value is UFIDA.U8.Portal.Proxy.Actions.VBAction)
                 {
                     UFIDA.U8.Portal.Proxy.Actions.VBAction vag =
                         value as UFIDA.U8.Portal.Proxy.Actions.VBAction;

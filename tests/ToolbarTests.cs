@@ -56,6 +56,16 @@ namespace Tests
         }
 
         [Fact]
+        public void J7_APlainActionWithTheHighestIndex_StandsOnTheVBActionToolbar()
+        {
+            Host.OpenForm("J7", "J7 plain", "out,Out,ACTIONSET=IEdit,1,add;lst,List,ACTIONSET=Report,2,query");
+
+            Assert.Equal(new[] { "out" }, Toolbar(typeof(EditAction)).Tools);
+            Assert.Equal(new[] { "lst" }, Toolbar(typeof(VBAction)).Tools);
+            Assert.True(Toolbar(typeof(VBAction)).Visible);
+        }
+
+        [Fact]
         public void J8_AChangedButton_ChangesItsTool()
         {
             VoucherForm form = Host.OpenForm("J8", "J8 order");
