@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -61,6 +62,9 @@ namespace UFIDA.U8.Portal.Proxy.UFPortalProxy
         public int PortalHwnd { get; set; }
         public object RunArgs { get; set; }
 
+        private readonly Dictionary<string, object> _objects = new Dictionary<string, object>();
+        private Form _form;
+
         /// <summary>The toolbar subject that the portal handed in for the form being set up.</summary>
         public ToolbarSubject ToolbarSubject { get; private set; }
 
@@ -99,7 +103,7 @@ namespace UFIDA.U8.Portal.Proxy.UFPortalProxy
 
         public VBFormDescriptor CreateFormEnv(string sKey, ref object formObj)
         {
-            Form form = (Form)formObj;
+            Form form = _form = (Form)formObj;
             VBFormDescriptor vfd = new VBFormDescriptor { Title = form.Text, Handle = form.Handle.ToInt32(), Name = form.Name };
             CreateFormEnvEvent?.Invoke(sKey, ref vfd);
             return vfd;
@@ -117,24 +121,52 @@ namespace UFIDA.U8.Portal.Proxy.UFPortalProxy
             return null;
         }
 
-        // The members below are part of the interface but are not used by the portal library's jobs.
+        public object RegisterObject(string keyID, ref object obj)
+        {
+            _objects[keyID] = obj;
+            return obj;
+        }
+
+        public object GetRegisterObject(string keyID)
+        {
+            return _objects.TryGetValue(keyID, out object obj) ? obj : null;
+        }
+
+        /// <summary>Calls the public method of that name, with no arguments, on the object kept under the key.</summary>
+        public object run(string oKeyID, string sFncName)
+        {
+            object obj = GetRegisterObject(oKeyID);
+            return obj.GetType().InvokeMember(sFncName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.InvokeMethod, null, obj, null);
+        }
+
+        public object run2(string oKeyID, string sFncName) => run(oKeyID, sFncName);
+        public object GetRunObject(string sKey) => GetLoginObject(sKey);
+        public ToolbarSubject GetToolbarSubject() => ToolbarSubject;
+
+        public object CallFunction(ref object oLoginable, string cMenuId, string cMenuName, string cAuthId, string cCmdLine)
+        {
+            return ((ILoginable)oLoginable).CallFunction(cMenuId, cMenuName, cAuthId, cCmdLine);
+        }
+
+        /// <summary>Shows the form last made through CreateFormEnv, owned by the window lpHwnd.</summary>
+        public object Show(int lpHwnd)
+        {
+            _form.Show(Control.FromHandle(new IntPtr(lpHwnd)));
+            return _form;
+        }
+
+        public void ShowModelessMdi(int lpHwnd) => Show(lpHwnd);
+        public void ShowModaless() => _form.Show();
+        public void ShowModal() => _form.ShowDialog();
+
+        // Nothing tells what FireCommandEvent and runEx do, and VBBusinessWrap answers GetVBclsLogin, CloseForm,
+        // SetFormActive and CreatePortalToolbarTag itself: these stay unsupported.
         public object GetVBclsLogin() => throw new NotSupportedException();
         public object CloseForm(string sKey, object obj) => throw new NotSupportedException();
         public object SetFormActive(string sKey, object obj) => throw new NotSupportedException();
         public string CreatePortalToolbarTag(ref string Image, ref string actionSet, ref string toolbarType) => throw new NotSupportedException();
-        public void ShowModelessMdi(int lpHwnd) => throw new NotSupportedException();
-        public object run2(string oKeyID, string sFncName) => throw new NotSupportedException();
-        public object RegisterObject(string keyID, ref object obj) => throw new NotSupportedException();
-        public ToolbarSubject GetToolbarSubject() => throw new NotSupportedException();
-        public object run(string oKeyID, string sFncName) => throw new NotSupportedException();
-        public void ShowModal() => throw new NotSupportedException();
         public int FireCommandEvent(int Handle) => throw new NotSupportedException();
-        public void ShowModaless() => throw new NotSupportedException();
         public object runEx(ref RunSupport runObj) => throw new NotSupportedException();
-        public object Show(int lpHwnd) => throw new NotSupportedException();
-        public object CallFunction(ref object oLoginable, string cMenuId, string cMenuName, string cAuthId, string cCmdLine) => throw new NotSupportedException();
-        public object GetRunObject(string sKey) => throw new NotSupportedException();
-        public object GetRegisterObject(string keyID) => throw new NotSupportedException();
     }
 
     /// <summary>A toolbar button; a change of one of its values raises PropertyChanged.</summary>

@@ -116,5 +116,21 @@ namespace Tests
                 Assert.Equal(IntPtr.Zero, WindowAdaptor.GetProp(closed, "ModalHandle"));
             });
         }
+
+        [Fact]
+        public void J16_VBBusinessWrap_KeepsObjectsByKey_RunsTheirMethodsByName_AndGivesTheSubjectBack()
+        {
+            VBBusinessWrap business = VBBusinessManager.getNewBusiness();
+            object kept = new System.Text.StringBuilder("J16");
+            ToolbarSubject subject = new ToolbarSubjectClass();
+
+            business.RegisterObject("builder", ref kept);
+            business.SettoolbarSubject(ref subject);
+
+            Assert.Same(kept, business.GetRegisterObject("builder"));
+            Assert.Null(business.GetRegisterObject("none"));
+            Assert.Equal("J16", business.run("builder", "ToString"));
+            Assert.Same(subject, business.GetToolbarSubject());
+        }
     }
 }
