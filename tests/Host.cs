@@ -40,7 +40,7 @@ namespace Tests
             Thread ui = new Thread(() =>
             {
                 frame = new MainFrameForm();
-                frame.Load += (s, e) => ready.Set();
+                frame.Shown += (s, e) => ready.Set();
                 System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
                 {
