@@ -66,9 +66,12 @@ namespace UFIDA.U8.Portal.Common.Core
             return old;
         }
 
-        /// <summary>Moves the window into the parent window of the windowing system; the handle stays.</summary>
+        /// <summary>Moves the window into the parent window of the windowing system and, as on Windows, makes it a
+        /// child window: a form stops being top-level (its handle stays).</summary>
         public static void SetParent(IntPtr hWndChild, IntPtr hWndNewParent)
         {
+            if (Control.FromHandle(hWndChild) is Form form)
+                form.TopLevel = false;
             Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
             xplatUI.GetMethod("SetParent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { hWndChild, hWndNewParent });
             Control.FromHandle(hWndChild).Visible = true;
