@@ -45,6 +45,9 @@ namespace Tests
         {
             Host.Run(() => raised.Activate());
             Host.WaitFor(() => Form.ActiveForm == raised);
+            // ActiveForm reads the window manager's state; the UI thread takes the change in (the main frame is
+            // deactivated) only when it handles its pending events, which must come before the frame activates.
+            Host.Run(Application.DoEvents);
             int activations = 0;
             Host.Run(() => Host.Frame.Activated += (s, e) => activations++);
             Host.Run(() => Host.Frame.Activate());
@@ -69,6 +72,7 @@ namespace Tests
         [Fact]
         public void J6_TheMainFramesModalWindow_IsRaisedWhenTheMainFrameActivates()
         {
+            Host.Run(() => TaskManager.Instance.GetTask("J6", Host.Frame));
             Form modal = Host.Run(() => { Form f = new Form(); f.Show(); OS.SetProp(Host.Frame.Handle, "ModalHandle", f.Handle.ToInt32()); return f; });
 
             ActivateMainFrameAndWaitFor(modal);
