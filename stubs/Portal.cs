@@ -70,11 +70,12 @@ namespace UFIDA.U8.Portal.Common.Core
         /// child window: a form stops being top-level (its handle stays).</summary>
         public static void SetParent(IntPtr hWndChild, IntPtr hWndNewParent)
         {
-            if (Control.FromHandle(hWndChild) is Form form)
+            Control child = Control.FromHandle(hWndChild);
+            if (child is Form form)
                 form.TopLevel = false;
             Type xplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
             xplatUI.GetMethod("SetParent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { hWndChild, hWndNewParent });
-            Control.FromHandle(hWndChild).Visible = true;
+            child.Visible = true;
         }
 
         public static IntPtr SendMessageA(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
