@@ -54,7 +54,9 @@ namespace UFIDA.U8.Portal.Proxy
 						break;
 				}
 			}
-			(ia as UFIDA.U8.Portal.Proxy.Actions.VBAction).ToolbarSubject = _input.ToolbarSubject;
+			// No button gives no action, and a controller built from a button command has no input.
+			if (ia != null && _input != null)
+				(ia as UFIDA.U8.Portal.Proxy.Actions.VBAction).ToolbarSubject = _input.ToolbarSubject;
 			return ia;
 		}	
 

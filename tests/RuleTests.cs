@@ -2,6 +2,7 @@ using System.Collections;
 using UFIDA.U8.Portal.Proxy;
 using UFIDA.U8.Portal.Proxy.Actions;
 using UFIDA.U8.Portal.Proxy.editors;
+using UFIDA.U8.Portal.Proxy.MagicLibrary;
 using UFIDA.U8.Portal.Proxy.supports;
 using UFIDA.U8.Portal.Proxy.UFPortalProxy;
 using Xunit;
@@ -25,6 +26,16 @@ namespace Tests
 
             Assert.IsType(actionType, action);
             Assert.Equal(4, action.Index);
+        }
+
+        [Fact]
+        public void ActionController_WithoutAButton_GivesNoAction_AndFromAButtonCommand_AnActionWithoutASubject()
+        {
+            Portal.ICONS_PATH = Host.Icons;
+            ButtonInfo button = new ButtonInfoClass { ID = "b", Caption = "B", Tooltip = "B", Tag = "ACTIONSET=IEdit", Image = "add" };
+
+            Assert.Null(new ActionController(new VBFormInput()).GetAction(null));
+            Assert.Null(((VBAction)new ActionController(new BacchusButtonCommand(button, 0, null)).GetAction(new ButtonInfoWrap(button))).ToolbarSubject);
         }
 
         [Fact]
