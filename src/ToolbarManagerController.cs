@@ -46,10 +46,13 @@ namespace UFIDA.U8.Portal.Proxy
         public void UnloadToolCollection(VBFormInput input)
         {
 
-            // This clears every tool and toolbar in the shared manager, not just those of the
-            // closing input.
-            _manager.Tools.Clear();
-            _manager.Toolbars.Clear();
+            // The shared manager holds only the shown input's tools and toolbars, so closing a
+            // tab in the background leaves them.
+            if (input.Key == _curInputKey)
+            {
+                _manager.Tools.Clear();
+                _manager.Toolbars.Clear();
+            }
             // Removing a new delegate works because delegate equality compares target and method.
             input.ButtonChange -= new
                 UFIDA.U8.Portal.Proxy.editors.ButtonChange(input_ButtonChange);
@@ -59,9 +62,10 @@ namespace UFIDA.U8.Portal.Proxy
             UFIDA.U8.Portal.Proxy.supports.ButtonChangeType changeType,
             UFIDA.U8.Portal.Framework.Actions.IAction action)
         {
-            // This assumes the tool for action.Id is already registered. If it isn't, the lookup
-            // gives no ButtonTool and initButtonToolProperty fails.
-            initButtonToolProperty(_manager.Tools[action.Id] as ButtonTool, action);
+            // Only the shown input's tools are in the manager; a button of another form, or one
+            // added after its tools were built, has no tool to follow.
+            if (((VBFormInput)sender).Key == _curInputKey && _manager.Tools.Exists(action.Id))
+                initButtonToolProperty(_manager.Tools[action.Id] as ButtonTool, action);
 
         }
 

@@ -130,6 +130,21 @@ namespace Tests
         }
 
         [Fact]
+        public void J11_ClosingATabInTheBackground_LeavesTheShownFormsToolbar()
+        {
+            Host.OpenForm("J11c", "J11 shown", "query,Query,ACTIONSET=ISearch,1,query");
+            UFIDATagPage shown = Host.Run(() => Host.Page);
+            VoucherForm background = Host.OpenForm("J11c", "J11 background");
+            Host.Run(() => Host.Frame.EditorsContrainer.SelectedTab = shown);
+
+            WindowMenu("Close");
+
+            Assert.True(background.IsDisposed);
+            Assert.Equal(new[] { "query" }, Host.Run(() => Host.Frame.ToolbarsManager.Tools.Select(t => t.Key).ToArray()));
+            Assert.True(Host.Run(() => Host.Frame.ToolbarsManager.Toolbars[typeof(UFIDA.U8.Portal.Proxy.Actions.SearchAction).ToString()].Visible));
+        }
+
+        [Fact]
         public void J11_CloseFromTheMainFrame_RemovesTheTab_AndActivateShowsTheCurrentFormAgain()
         {
             Host.OpenForm("J11b", "J11 kept");

@@ -77,6 +77,20 @@ namespace Tests
         }
 
         [Fact]
+        public void J8_AButtonOfAFormInTheBackground_OrAddedAfterTheToolsWereBuilt_LeavesTheTools()
+        {
+            VoucherForm background = Host.OpenForm("J8b", "J8 background");
+            VoucherForm shown = Host.OpenForm("J8b", "J8 shown");
+            ToolbarSubject subject = Host.InputOf(shown).ToolbarSubject.ToolbarSubject;
+
+            Host.Run(() => background.ChangeFirstButton());
+            Host.Run(() => { ButtonInfo added = shown.AddButtons("late,Late,ACTIONSET=IEdit,9,add").Last(); subject.addButton(ref added); });
+
+            Assert.Equal("Add", Manager.Tools["add"].SharedProps.Caption);
+            Assert.False(Manager.Tools.Contains("late"));
+        }
+
+        [Fact]
         public void J9_AToolClick_ReachesTheFormsDispatcherWithTheButtonKey()
         {
             VoucherForm form = Host.OpenForm("J9", "J9 order");
