@@ -19,9 +19,10 @@ namespace Tests
             ToolbarObserverWrap wrap = new ToolbarObserverWrap(ref observer);
             ButtonInfo button = new ButtonInfoClass { Key = "k" };
             ButtonInfo clicked = null;
-            wrap.ButtonClick += (ref ButtonInfo b) => clicked = b;
             string flag = "buttoncount";
 
+            wrap.RaiseButtonClickEvent(ref button);
+            wrap.ButtonClick += (ref ButtonInfo b) => clicked = b;
             wrap.addButton(ref button);
             wrap.RaiseButtonClickEvent(ref button);
 

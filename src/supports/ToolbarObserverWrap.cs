@@ -83,12 +83,15 @@ namespace UFIDA.U8.Portal.Proxy.supports
         public event __ToolbarObserver_ButtonClickEventHandler ButtonClick;
 
         /// <summary>
-        /// The event is invoked directly, so a ButtonClick subscriber must be attached before the
-        /// wrapped observer raises a click.
+        /// A click that the wrapped observer raises while no ButtonClick subscriber is attached is
+        /// dropped.
         /// </summary>
         private void _Toolbarobserver_ButtonClick(ref ButtonInfo btnInfo)
         {
-            ButtonClick(ref btnInfo);
+            if (ButtonClick != null)
+            {
+                ButtonClick(ref btnInfo);
+            }
         }
 
         public int RaiseButtonClickEvent(ref ButtonInfo btnInfo)

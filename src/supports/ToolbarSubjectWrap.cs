@@ -116,12 +116,15 @@ namespace UFIDA.U8.Portal.Proxy.supports
         }
 
         /// <summary>
-        /// Observers are notified only after every click handler has returned. ButtonClick is
-        /// invoked directly, so a subscriber must exist when a click arrives.
+        /// Observers are notified only after every click handler has returned, and also when no
+        /// handler is subscribed.
         /// </summary>
         private void ToolbarSubjectWrap_ButtonClick(ButtonInfo btnInfo)
         {
-            ButtonClick(btnInfo);
+            if (ButtonClick != null)
+            {
+                ButtonClick(btnInfo);
+            }
             notify();
 
         }
