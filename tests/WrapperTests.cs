@@ -35,6 +35,7 @@ namespace Tests
         public void J14_WindowManagerWrap_ForwardsShowFormInEditor_AndRelaysItsEventToShowInEditor()
         {
             string editor = null;
+            int boxes = Host.MessageBoxes;
             int shown = Host.Run(() =>
             {
                 Panel panel = new Panel();
@@ -50,6 +51,7 @@ namespace Tests
 
             Assert.Equal(1, shown);
             Assert.Equal("J14.Editor", editor);
+            Assert.Equal(boxes, Host.MessageBoxes);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 	public partial class WindowManagerWrap:WindowManager
 	{
 		private WindowManager _windowManager;
+		private log4net.ILog log = log4net.LogManager.GetLogger("PortalLogger");
 		public WindowManagerWrap(WindowManager windowManager)
 		{
 			_windowManager = windowManager;
@@ -21,7 +22,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 		{
 			try
 			{
-                MessageBox.Show("ShowFormInEditor 1.0", "WindowManagerWrap");
+                log.Debug("ShowFormInEditor 1.0");
                 return _windowManager.ShowFormInEditor(editorID, ref objForm);
             }
 			catch (Exception ex)
@@ -36,10 +37,10 @@ namespace UFIDA.U8.Portal.Proxy.supports
 		public event ShowInEditorEx _showInEditor;
 		private void _windowManager_ShowFormInEditorEvent(string editorID, ref int editorHandle)
 		{
-            MessageBox.Show("_windowManager_ShowFormInEditorEvent 1.0", "WindowManagerWrap");
+            log.Debug("_windowManager_ShowFormInEditorEvent 1.0");
             // If no handler is attached to _showInEditor, this line throws NullReferenceException.
             _showInEditor(editorID, ref editorHandle);
-            MessageBox.Show("_windowManager_ShowFormInEditorEvent 2.0", "WindowManagerWrap");
+            log.Debug("_windowManager_ShowFormInEditorEvent 2.0");
 		}
 	}
 }
