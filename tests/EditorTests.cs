@@ -88,6 +88,7 @@ namespace Tests
 
             Host.Run(() => dialog.Show());
 
+            Assert.Equal("J6", dialog.Text);
             Assert.NotEqual(0, OS.GetWindowLongA(form.Handle, -16) & WS_CHILD);
             Assert.Equal(FormBorderStyle.None, Host.Run(() => form.FormBorderStyle));
             Host.Run(() => { form.Close(); dialog.Close(); });

@@ -51,7 +51,7 @@ namespace UFIDA.U8.Portal.Proxy.editors
 		{
 			this.components = new System.ComponentModel.Container();
 			this.Size = new System.Drawing.Size(300,300);			
-			this.Text = "DialogEditor";
+			base.Text = "DialogEditor";
 		}
 		#region IEditorPart Members
 
