@@ -116,6 +116,7 @@ namespace Tests
             BusinessProxy proxy = VBBusinessManager.BusinessProxy;
             VBBusinessManager.Destroy();
             Assert.NotSame(proxy, VBBusinessManager.BusinessProxy);
+            Assert.NotNull(VBBusinessManager.Business);
         }
     }
 }

@@ -1,8 +1,9 @@
 /*
  * Creates COM business objects through one shared business proxy and files them in lists by task
  * key, so a later lookup by that key returns every business created for it. All state is static:
- * the private constructor builds the proxy when the class first loads, getNewBusiness rebuilds it
- * if Destroy cleared it, and Destroy also terminates every process named UFPortalProxy.
+ * the private constructor builds the proxy and its own business (Business) when the class first
+ * loads, getNewBusiness rebuilds the proxy if Destroy cleared it, and Destroy also terminates every
+ * process named UFPortalProxy.
  */
 using System;
 using System.Collections.Generic;
@@ -32,6 +33,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
         private VBBusinessManager()
         {
             _businessproxy = new UFPortalProxy.BusinessProxyClass();
+            _business = _businessproxy.GetNewBusiness();
             _businesses = new Hashtable();
         }
 
@@ -137,7 +139,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
         /// <summary>
         /// After Destroy, reading this creates a new manager, whose constructor builds a fresh
-        /// proxy and also empties the business table.
+        /// proxy and business and also empties the business table.
         /// </summary>
         public static BusinessProxy BusinessProxy
         {
@@ -175,6 +177,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
             foreach (Process p in ps)
             {
                 p.Kill();
+                p.Dispose();
             }
 
         }
