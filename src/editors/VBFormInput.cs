@@ -95,8 +95,8 @@ namespace UFIDA.U8.Portal.Proxy.editors {
 				//这个按钮不知道该怎么显示，过滤掉。
 				return;
 			}
-			// Only Add stores the action; Modify and Remove still notify listeners but leave the
-			// table as it is.
+			// Only Add stores the action and Remove takes it out, also when _tsb_ButtonsChange has
+			// just stored it; Modify still notifies listeners but leaves the table as it is.
 			if (changeType == ButtonChangeType.Add)
 			{
 				if(_actions != null)
@@ -113,6 +113,10 @@ namespace UFIDA.U8.Portal.Proxy.editors {
 					}
 				}
 			}
+			else if (changeType == ButtonChangeType.Remove)
+			{
+				_actions.Remove(action.Id);
+			}
 			if(ButtonChange != null) 
 			{
 				ButtonChange(this,changeType,action);
@@ -120,7 +124,8 @@ namespace UFIDA.U8.Portal.Proxy.editors {
 		}
 		/// <summary>
 		/// Each button is stored here and again in RaiseButtonChange when the change is an Add;
-		/// both writes use the same id, so the result is one entry.
+		/// both writes use the same id, so the result is one entry. For a Remove,
+		/// RaiseButtonChange takes it out again.
 		/// </summary>
 		private  void _tsb_ButtonsChange(ButtonChangeType changeType,ButtonInfoCollection btns) {
 			foreach (ButtonInfoWrap buttonInfo in btns) 
