@@ -279,7 +279,9 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 }
                 if (this._login != null)
                 {
-                    ThreadStart myThreadDelegate = new ThreadStart(RunCallFunction);
+                    // The worker runs on a copy of the task, so a second call cannot change the
+                    // arguments before the worker reads them.
+                    ThreadStart myThreadDelegate = new ThreadStart(((Task)this.MemberwiseClone()).RunCallFunction);
                     Thread myThread = new Thread(myThreadDelegate);
                     // The thread is not joined, so exceptions raised inside RunCallFunction stay
                     // on the worker thread and never reach the catch below.
@@ -296,8 +298,8 @@ namespace UFIDA.U8.Portal.Proxy.supports
         }
 
         /// <summary>
-        /// Runs on the worker thread started by CallFunction, using the arguments saved in the
-        /// fields just before the thread began.
+        /// Runs on the worker thread started by CallFunction, on a copy of the task made with the
+        /// arguments saved in the fields just before the thread began.
         /// </summary>
         private void RunCallFunction()
         {
@@ -334,6 +336,8 @@ namespace UFIDA.U8.Portal.Proxy.supports
                             _tmc.Init(input as VBFormInput);
                         }
                         
+                        // Taken off first, so showing a form again does not add a second handler.
+                        ((VoucherEditor)this._advisor.MainFrame.GetEditorPart("UFIDA.U8.Portal.Proxy.editors.VoucherEditor")).Resize -= new EventHandler(Task_Resize);
                         ((VoucherEditor)this._advisor.MainFrame.GetEditorPart("UFIDA.U8.Portal.Proxy.editors.VoucherEditor")).Resize += new EventHandler(Task_Resize);
                         _contrainerHandle = ((VoucherEditor)editor).ContrainerHandle;
 
