@@ -70,9 +70,8 @@ namespace UFIDA.U8.Portal.Proxy
         private ToolControl CreateToolControl(ToolbarEntry entry, int handle)
         {
             BacchusToolControl bttc = new BacchusToolControl();
-            // _container is never assigned in this class, so this block never runs and controls
-            // get no subject or form handle.
-            if (_container != null)
+            // Controls get the subject and form handle of the controller's input.
+            if (_input != null)
             {
                 bttc.RegisterToolbarSubject(_input.ToolbarSubject);
                 bttc.RegisterFormHandle(new IntPtr(_input.VBFormDescriptor.Handle));

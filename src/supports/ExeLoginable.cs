@@ -31,7 +31,11 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 			if(_runKey!= "")
 			{
 				ProcessStartInfo startInfo = new ProcessStartInfo(_runKey);
-				Process.Start(startInfo);
+				Process process = Process.Start(startInfo);
+				if (process != null)
+				{
+					process.Dispose();
+				}
 			}
 			return null;
 		}
