@@ -10,7 +10,6 @@ namespace UFIDA.U8.Portal.Proxy
 {
     public class ToolbarController
     {
-        private supports.CommandContainer _container = null;
         private VBFormInput _input = null;
         public ToolbarController(VBFormInput input)
         {

@@ -337,8 +337,9 @@ namespace UFIDA.U8.Portal.Proxy.supports
                         }
                         
                         // Taken off first, so showing a form again does not add a second handler.
-                        ((VoucherEditor)this._advisor.MainFrame.GetEditorPart("UFIDA.U8.Portal.Proxy.editors.VoucherEditor")).Resize -= new EventHandler(Task_Resize);
-                        ((VoucherEditor)this._advisor.MainFrame.GetEditorPart("UFIDA.U8.Portal.Proxy.editors.VoucherEditor")).Resize += new EventHandler(Task_Resize);
+                        VoucherEditor voucherEditor = (VoucherEditor)this._advisor.MainFrame.GetEditorPart("UFIDA.U8.Portal.Proxy.editors.VoucherEditor");
+                        voucherEditor.Resize -= new EventHandler(Task_Resize);
+                        voucherEditor.Resize += new EventHandler(Task_Resize);
                         _contrainerHandle = ((VoucherEditor)editor).ContrainerHandle;
 
                         WindowAdaptor.ShowIn(new IntPtr(((VBFormInput)input).VBFormDescriptor.Handle), _contrainerHandle);
