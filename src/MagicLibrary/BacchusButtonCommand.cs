@@ -42,7 +42,7 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 			for(int i = 1; i <= tsw.get_ButtonCount() && _btnInfo == null; i++)
 			{
 				ButtonInfo btnInfo = tsw.get_Buttons(ref i);
-				if(((_ButtonInfo)btnInfo).ID == tbe.ID) _btnInfo = btnInfo;
+				if(btnInfo.ID == tbe.ID) _btnInfo = btnInfo;
 			}
 			UpdateBtnInfo();
 		}
@@ -61,10 +61,10 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 			try{
 				// Caption, tooltip and tag are cloned so later changes to the form's strings do
 				// not show through.
-				base.Text=(string)((_ButtonInfo)(_btnInfo)).Caption.Clone();
-				base.Tooltip=(string)((_ButtonInfo)(_btnInfo)).Tooltip.Clone();
-				base.Visible=((_ButtonInfo)(_btnInfo)).Visible;
-				base.Enabled=((_ButtonInfo)(_btnInfo)).Enabled;
+				base.Text=(string)_btnInfo.Caption.Clone();
+				base.Tooltip=(string)_btnInfo.Tooltip.Clone();
+				base.Visible=_btnInfo.Visible;
+				base.Enabled=_btnInfo.Enabled;
 				Type constType = typeof(ToolbarConst.IconConst);
 
 				System.Reflection.FieldInfo[] fields = constType.GetFields();
@@ -74,15 +74,15 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 				{
 					if(field.IsStatic)
 					{
-						if(field.Name == ((_ButtonInfo)(_btnInfo)).Image)
+						if(field.Name == _btnInfo.Image)
 						{
-							base.Image=(System.Drawing.Image)IconManager.GetImage((string)field.GetValue(field));
+							base.Image=IconManager.GetImage((string)field.GetValue(null));
 							break;
 						}
 					}
 				}
 				// set action set.
-				_actionSet = GetActionSetStr((string)((_ButtonInfo)(_btnInfo)).Tag.Clone()) ;
+				_actionSet = GetActionSetStr((string)_btnInfo.Tag.Clone()) ;
 
 			}
 			catch(Exception e)
@@ -122,7 +122,7 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 		{
 			get
 			{
-				return ((_ButtonInfo)(_btnInfo)).ID;
+				return _btnInfo.ID;
 			}
 		}
 
@@ -130,7 +130,7 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 		{
 			get
 			{
-				return ((_ButtonInfo)(_btnInfo)).Tag;
+				return _btnInfo.Tag;
 			}
 		}
 
@@ -138,7 +138,7 @@ namespace UFIDA.U8.Portal.Proxy.MagicLibrary
 		{
 			get
 			{
-				return ((_ButtonInfo)(_btnInfo)).Key;
+				return _btnInfo.Key;
 			}
 		}
 

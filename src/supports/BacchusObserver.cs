@@ -72,7 +72,7 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 			{
 				// The mapped type is computed but not raised, so nothing reaches ButtonChangeEx
 				// from here.
-				_tlbSubject_ButtonChange(VBButtonChangeType.vbButtonAdded,(string)((_ButtonInfo)_btnInfo).Key.Clone(),(string)((_ButtonInfo)_btnInfo).Caption.Clone());
+				_tlbSubject_ButtonChange(VBButtonChangeType.vbButtonAdded,(string)_btnInfo.Key.Clone(),(string)_btnInfo.Caption.Clone());
 			}
 
 		}

@@ -22,7 +22,7 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 
 		public string Image { get {
 			// Empty values return "" directly; others are cloned so callers get their own string.
-			return ((_ButtonInfo)_btnInfo).Image=="" ? "":((string)((_ButtonInfo)_btnInfo).Image.Clone());
+			return _btnInfo.Image=="" ? "":((string)_btnInfo.Image.Clone());
 		}}
 
 		/// <summary>
@@ -32,60 +32,60 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 		}
 
 		public short Index { get {
-			return ((_ButtonInfo)_btnInfo).Index;
+			return _btnInfo.Index;
 		}}
 
 		public int MsgDispatcherHandle { get {
-			return (((_ButtonInfo)_btnInfo)).MsgDispatcherHandle;
+			return _btnInfo.MsgDispatcherHandle;
 		}}
 
 		public void set_MsgDispatcherHandle(ref int handle) {
 		}
 
 		public string Key { get {
-			return ((_ButtonInfo)_btnInfo).Key=="" ? "":((string)((_ButtonInfo)_btnInfo).Key.Clone());
+			return _btnInfo.Key=="" ? "":((string)_btnInfo.Key.Clone());
 		}}
 
 		public void set_Key(ref string key) {
 		}
 
 		public bool Visible { get {
-			return ((_ButtonInfo)_btnInfo).Visible;
+			return _btnInfo.Visible;
 		}}
 
 		public void set_Visible(ref bool visible) {
 		}
 
 		public string ID { get {
-			return ((_ButtonInfo)_btnInfo).ID=="" ? "":((string)((_ButtonInfo)_btnInfo).ID.Clone());
+			return _btnInfo.ID=="" ? "":((string)_btnInfo.ID.Clone());
 		}}
 
 		public void set_ID(ref string id) {
 		}
 
 		public string Tag { get {
-			return ((_ButtonInfo)_btnInfo).Tag=="" ? "":((string)((_ButtonInfo)_btnInfo).Tag.Clone());
+			return _btnInfo.Tag=="" ? "":((string)_btnInfo.Tag.Clone());
 		}}
 
 		public void set_Tag(ref string tag) {
 		}
 
 		public string Caption { get {
-			return ((_ButtonInfo)_btnInfo).Caption=="" ? "":((string)((_ButtonInfo)_btnInfo).Caption.Clone());
+			return _btnInfo.Caption=="" ? "":((string)_btnInfo.Caption.Clone());
 		}}
 
 		public void set_Caption(ref string caption) {
 		}
 
 		public string Tooltip { get {
-			return ((_ButtonInfo)_btnInfo).Tooltip=="" ? "":((string)((_ButtonInfo)_btnInfo).Tooltip.Clone());
+			return _btnInfo.Tooltip=="" ? "":((string)_btnInfo.Tooltip.Clone());
 		}}
 
 		public void set_Tooltip(ref string tooltip) {
 		}
 
 		public bool Enabled { get {
-			return ((_ButtonInfo)_btnInfo).Enabled;
+			return _btnInfo.Enabled;
 		}}
 
 		public void set_Enabled(ref bool enable) {
@@ -93,7 +93,7 @@ namespace UFIDA.U8.Portal.Proxy.supports {
 
 		public ToolButtonSyle Style {
 			get {
-				return ((_ButtonInfo)_btnInfo).Style;
+				return _btnInfo.Style;
 			}
 			// Assignments to Style are ignored.
 			set {

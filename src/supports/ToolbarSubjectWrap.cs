@@ -164,12 +164,11 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
         /// <summary>
         /// Sends message 100 with the button key to the button's MsgDispatcherHandle window instead
-        /// of calling the wrapped subject, and always returns 0. Both casts require btnInfo to
-        /// implement _ButtonInfo.
+        /// of calling the wrapped subject, and always returns 0.
         /// </summary>
         public int RaiseButtonClickEvent(ref ButtonInfo btnInfo)
         {
-            WinMessageUtil.SendMessage(((_ButtonInfo)btnInfo).MsgDispatcherHandle, 100, ((_ButtonInfo)btnInfo).Key);
+            WinMessageUtil.SendMessage(btnInfo.MsgDispatcherHandle, 100, btnInfo.Key);
             return 0;
         }
 
