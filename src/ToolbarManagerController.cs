@@ -29,10 +29,10 @@ namespace UFIDA.U8.Portal.Proxy
 
 
 
-            ((UFIDA.U8.Portal.Framework.MainFrames.MainFrameForm)((object)_advisor.MainFrame.Form)).EditorsContrainer.PageChanged +=
+            ((UFIDA.U8.Portal.Framework.MainFrames.MainFrameForm)_advisor.MainFrame.Form).EditorsContrainer.PageChanged +=
                 new Crownwood.DotNetMagic.Controls.TabbedGroups.PageChangeHandler(EditorsContrainer_PageChanged);
 
-            ((UFIDA.U8.Portal.Framework.MainFrames.MainFrameForm)((object)_advisor.MainFrame.Form)).EditorsContrainer.PageCloseRequest +=
+            ((UFIDA.U8.Portal.Framework.MainFrames.MainFrameForm)_advisor.MainFrame.Form).EditorsContrainer.PageCloseRequest +=
                  new Crownwood.DotNetMagic.Controls.TabbedGroups.PageCloseRequestHandler(EditorsContrainer_PageCloseRequest);
 
         }

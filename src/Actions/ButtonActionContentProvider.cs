@@ -158,7 +158,7 @@ namespace UFIDA.U8.Portal.Proxy.Actions
 
 		private bool IsNull(object element)
 		{
-			return !((bool)(element != null));
+			return element == null;
 		}
     }
 }

@@ -38,7 +38,7 @@ namespace UFIDA.U8.Portal.Proxy.editors
 				viewer.Name = this.Text;
 				viewer.Dock = DockStyle.Fill;
 				viewer.Resize += new EventHandler(viewer_Resize);
-				((VBActionCollection)(this.ToolBarAdvisor.Actions as VBActionCollection)).Add(input, ((VBFormInput)(input)).Actions);
+				(this.ToolBarAdvisor.Actions as VBActionCollection).Add(input, ((VBFormInput)input).Actions);
 				
 				_viewers.Add(input,viewer);
 			}

@@ -59,7 +59,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
         /// toolbars, and every later task reuses it.
         /// </summary>
         private static ToolbarManagerController _tmc=null;
-        private Business _business;
+        private VBBusinessWrap _business;
         /// <summary>
         /// The menu arguments are kept in fields because the ThreadStart delegate used by
         /// CallFunction takes no parameters; RunCallFunction reads them back on the worker thread.
@@ -105,7 +105,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
             if (_business == null)
             {
                 _business = VBBusinessManager.getNewBusiness();
-                VBBusinessManager.addBusiness(_key, (VBBusinessWrap)_business);
+                VBBusinessManager.addBusiness(_key, _business);
             }
             _advisor.MainFrame.Form.Activated += new EventHandler(Form_Activated);
             ((MainFrameForm)_advisor.MainFrame.Form).DockVBProxyWindow += new VBProxyEventHandler(Task_DockVBProxyWindow);
@@ -115,7 +115,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
             // The portal handle is passed to the business as a 32-bit int; IntPtr.ToInt32 throws
             // OverflowException for a handle value that does not fit.
             int PortalHwnd = _advisor.MainFrame.Form.Handle.ToInt32();
-            ((VBBusinessWrap)_business).set_PortalHwnd(ref PortalHwnd);
+            _business.set_PortalHwnd(ref PortalHwnd);
 
             // Built only by the first task, from that task's main frame and advisor.
             if (_tmc == null)
@@ -124,10 +124,10 @@ namespace UFIDA.U8.Portal.Proxy.supports
             }
 
 
-            ((VBBusinessWrap)_business).CreateFormEnvEventEx += new CreateFormEnvEventHandler(Task_CreateFormEnvEventEx);
-            ((VBBusinessWrap)_business).RegisterFormEventEx += new RegisterFormEventHandler(Task_RegisterFormEventEx);
-            ((VBBusinessWrap)_business).ShowInEditorEventEx += new ShowInEditorEventHandler(Task_ShowInEditorEventEx);
-            ((VBBusinessWrap)_business).AttachFormEventEx += new AttachFormEventHandler(Task_AttachFormEventEx);
+            _business.CreateFormEnvEventEx += new CreateFormEnvEventHandler(Task_CreateFormEnvEventEx);
+            _business.RegisterFormEventEx += new RegisterFormEventHandler(Task_RegisterFormEventEx);
+            _business.ShowInEditorEventEx += new ShowInEditorEventHandler(Task_ShowInEditorEventEx);
+            _business.AttachFormEventEx += new AttachFormEventHandler(Task_AttachFormEventEx);
           
         }
         public String Key
@@ -318,7 +318,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 // they stay top-level windows that Form_Activated keeps on top. Other forms get an
                 // editor opened, the shared toolbar controller rebuilt for that editor and input,
                 // and their window reparented into the editor's container handle.
-                IEditorInput input = ((VBBusinessWrap)_business).Inputs[_curKey];
+                IEditorInput input = _business.Inputs[_curKey];
                 if (input !=null)
                 {
                     if ((input as VBFormInput).EditorID == "UFIDA.U8.Portal.Proxy.editors.DialogEditor")
@@ -413,7 +413,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
         /// </summary>
         void Task_Resize(object sender, EventArgs e)
         {
-            VBFormInput input = ((VBBusinessWrap)_business).Inputs[_curKey] as VBFormInput;
+            VBFormInput input = _business.Inputs[_curKey] as VBFormInput;
             if (input != null && input.VBFormDescriptor !=null)
             {
                 WindowAdaptor.DockWindow(new IntPtr(input.VBFormDescriptor.Handle), ((Panel)sender).Handle);
@@ -467,7 +467,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
             if (ufPage != null)
             {
-               TGCloseRequestEventArgs cancelEventArgs = new TGCloseRequestEventArgs(((MainFrameForm)this._advisor.MainFrame.Form).EditorsContrainer.ActiveLeaf, null, ufPage);
+               TGCloseRequestEventArgs cancelEventArgs = new TGCloseRequestEventArgs(tabbedGroups.ActiveLeaf, null, ufPage);
 
                 // The close request goes through OnPageCloseRequested first so listeners can
                 // cancel it; the page is removed only if none did.

@@ -64,10 +64,10 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 VBBusinessWrap[] businesses = VBBusinessManager.getBusinesses(taskKey);
                 for (int i = 0; i < businesses.Length; i++)
                 {
-                    Business business = businesses[i];
+                    VBBusinessWrap business = businesses[i];
                     if (business.GetType() == typeof(VBBusinessWrap))
                     {
-                        login = ((VBBusinessWrap)business).GetLoginObject(objKey);
+                        login = business.GetLoginObject(objKey);
                         if (login != null)
                         {
                             _runObjects[objKey] = login;

@@ -63,17 +63,17 @@ namespace UFIDA.U8.Portal.Proxy.supports
 		{
 			// This replaces the whole style, so any caption or border bits the child had before
 			// are dropped.
-			OS.SetWindowLongA(new IntPtr(hChildHandle), (int)GWL_STYLE, WS_CHILD | WS_VISIBLE | WS_CLIPSIBLINGS | WS_CLIPCHILDREN); //设置为可见的子窗口风格
-			long lOldStyle = OS.GetWindowLongA(new IntPtr(hChildHandle), (int)GWL_EXSTYLE);
+			OS.SetWindowLongA(new IntPtr(hChildHandle), GWL_STYLE, WS_CHILD | WS_VISIBLE | WS_CLIPSIBLINGS | WS_CLIPCHILDREN); //设置为可见的子窗口风格
+			long lOldStyle = OS.GetWindowLongA(new IntPtr(hChildHandle), GWL_EXSTYLE);
 			//ms-help://MS.VSCC.2003/MS.MSDNQTR.2003FEB.2052/winui/winui/windowsuserinterface/windowing/windows/windowreference/windowfunctions/setwindowlongptr.htm
-			OS.SetWindowLongA(new IntPtr(hChildHandle), (int)GWL_EXSTYLE, lOldStyle | WS_EX_CLIENTEDGE | (WS_EX_APPWINDOW | WS_EX_NOPARENTNOTIFY));
+			OS.SetWindowLongA(new IntPtr(hChildHandle), GWL_EXSTYLE, lOldStyle | WS_EX_CLIENTEDGE | (WS_EX_APPWINDOW | WS_EX_NOPARENTNOTIFY));
 			// The styles are changed before re-parenting, so the window is already a child when
 			// SetParent attaches it.
 			OS.SetParent(new IntPtr(hChildHandle), new IntPtr(hParentHandle));
 			// Both words of wParam are 2, so the parent receives a WM_CHANGEUISTATE message built
 			// from the same constant in each half.
 			OS.SendMessageA(new IntPtr(hParentHandle), WM_CHANGEUISTATE,
-				new IntPtr(makeLong((Int16)2, (Int16)2)), IntPtr.Zero);
+				new IntPtr(makeLong(2, 2)), IntPtr.Zero);
 			OS.RECT rect = new OS.RECT(); //获取窗体rect
 			OS.GetWindowRect(new IntPtr(hParentHandle), ref rect);
 			// The child is placed at 0,0 with the parent's outer width and height. GetWindowRect
@@ -89,13 +89,13 @@ namespace UFIDA.U8.Portal.Proxy.supports
 		/// <param name="hParentHandle"></param>
 		public static void ShowIn(IntPtr hChildHandle, IntPtr hParentHandle)
 		{
-			OS.SetWindowLongA(hChildHandle, (int)GWL_STYLE, WS_CHILD | WS_VISIBLE | WS_CLIPSIBLINGS | WS_CLIPCHILDREN); //设置为可见的子窗口风格
-			long lOldStyle = OS.GetWindowLongA(hChildHandle, (int)GWL_EXSTYLE);
+			OS.SetWindowLongA(hChildHandle, GWL_STYLE, WS_CHILD | WS_VISIBLE | WS_CLIPSIBLINGS | WS_CLIPCHILDREN); //设置为可见的子窗口风格
+			long lOldStyle = OS.GetWindowLongA(hChildHandle, GWL_EXSTYLE);
 			//ms-help://MS.VSCC.2003/MS.MSDNQTR.2003FEB.2052/winui/winui/windowsuserinterface/windowing/windows/windowreference/windowfunctions/setwindowlongptr.htm
-			OS.SetWindowLongA(hChildHandle, (int)GWL_EXSTYLE, lOldStyle | WS_EX_CLIENTEDGE | (WS_EX_APPWINDOW | WS_EX_NOPARENTNOTIFY));
+			OS.SetWindowLongA(hChildHandle, GWL_EXSTYLE, lOldStyle | WS_EX_CLIENTEDGE | (WS_EX_APPWINDOW | WS_EX_NOPARENTNOTIFY));
 			OS.SetParent(hChildHandle, hParentHandle);
 			OS.SendMessageA(hParentHandle, WM_CHANGEUISTATE,
-				new IntPtr(makeLong((Int16)2, (Int16)2)), IntPtr.Zero);
+				new IntPtr(makeLong(2, 2)), IntPtr.Zero);
 			OS.RECT rect = new OS.RECT(); //获取窗体rect
 			OS.GetWindowRect(hParentHandle, ref rect);
 			OS.SetWindowPos(hChildHandle, IntPtr.Zero, 0, 0, rect.right - rect.left, rect.bottom - rect.top,
