@@ -321,7 +321,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 IEditorInput input = _business.Inputs[_curKey];
                 if (input !=null)
                 {
-                    if ((input as VBFormInput).EditorID == "UFIDA.U8.Portal.Proxy.editors.DialogEditor")
+                    if ((input as VBFormInput).EditorID == DialogEditor.ID)
                     {
                         return;
                     }
@@ -337,7 +337,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
                         }
                         
                         // Taken off first, so showing a form again does not add a second handler.
-                        VoucherEditor voucherEditor = (VoucherEditor)this._advisor.MainFrame.GetEditorPart("UFIDA.U8.Portal.Proxy.editors.VoucherEditor");
+                        VoucherEditor voucherEditor = (VoucherEditor)this._advisor.MainFrame.GetEditorPart(VoucherEditor.ID);
                         voucherEditor.Resize -= new EventHandler(Task_Resize);
                         voucherEditor.Resize += new EventHandler(Task_Resize);
                         _contrainerHandle = ((VoucherEditor)editor).ContrainerHandle;
@@ -374,7 +374,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
             try
             {
                 this._curKey = sKey;
-                if (sEditorID == "UFIDA.U8.Portal.Proxy.editors.DialogEditor")
+                if (sEditorID == DialogEditor.ID)
                 {
                     WindowAdaptor.SetWindowTop(new IntPtr((wrap.Input as VBFormInput).VBFormDescriptor.Handle));
                     _modalFormHandle = new IntPtr((wrap.Input as VBFormInput).VBFormDescriptor.Handle);
