@@ -34,7 +34,7 @@ namespace UFIDA.U8.Portal.Proxy
 			{
 				// The ACTIONSET tag value is upper-cased before the switch, so the tag may be
 				// written in any case. A tag without a known group still yields a plain VBAction.
-				string groupName = TagDecoder.GetTagValue("ACTIONSET", string.Copy(btnInfo.Tag)).ToUpper();
+				string groupName = TagDecoder.GetTagValue("ACTIONSET", btnInfo.Tag).ToUpper();
 				switch (groupName)
 				{
 					case "IEDIT"://编辑
@@ -66,8 +66,7 @@ namespace UFIDA.U8.Portal.Proxy
             {
                 // The entry carries the command's ID and form handle. ToolbarController later
                 // matches that handle to show only the active form's buttons.
-                UFIDA.U8.Portal.Toolbar.ToolbarActionEntry entry = new UFIDA.U8.Portal.Toolbar.ToolbarActionEntry(_bacchusButtonCommand.ID,_bacchusButtonCommand.FormHandle,Actions.VBActionDelegate.Instance);
-                return entry;
+                return new UFIDA.U8.Portal.Toolbar.ToolbarActionEntry(_bacchusButtonCommand.ID,_bacchusButtonCommand.FormHandle,Actions.VBActionDelegate.Instance);
             }
            
         }

@@ -248,7 +248,7 @@ namespace UFIDA.U8.Portal.Proxy
                 short bIsFromModify = 0;
                 // The form decides whether to close. A non-zero isCancel keeps the tab open.
                 VBBusinessManager.BusinessProxy.CloseForm(curInput.VBFormDescriptor.Handle, ref isCancel, ref bIsFromModify);
-                e.Cancel = isCancel == 0 ? false : true;
+                e.Cancel = isCancel != 0;
 
                 if (e.Cancel)
                 {
@@ -289,7 +289,7 @@ namespace UFIDA.U8.Portal.Proxy
 
                     // MaxIndex keeps the largest Index seen. For example, adding indexes 2, 5 and
                     // 3 gives 5.
-                    _maxIndex = (vag.Index) > (_maxIndex) ? (vag.Index) : (_maxIndex);
+                    _maxIndex = vag.Index > _maxIndex ? vag.Index : _maxIndex;
                 }
 
                 return base.Add(value);

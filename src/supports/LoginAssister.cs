@@ -23,8 +23,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 // SubLogin runs only after login returns true. A false result is returned without
                 // a sub-login, and any exception is rethrown wrapped, with the original kept as
                 // its inner exception.
-                bool bparse = _loginob.login("DP");
-                if (bparse == true)
+                if (_loginob.login("DP"))
                 {
                     _loginob.SubLogin("DP");
                     return true;

@@ -254,8 +254,7 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
         private ILoginable getRunObject()
         {
-            ILoginable login= TaskManager.Instance.GetRunObject(this._objKey, _key);
-            return login;
+            return TaskManager.Instance.GetRunObject(this._objKey, _key);
 
         }
 

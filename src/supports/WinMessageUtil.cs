@@ -26,9 +26,8 @@ namespace UFIDA.U8.Portal.Proxy.supports
             // A null message is dropped silently, and so is a zero handle.
             if (strMsg == null)
                 return;
-            int winHandle = dstHandle;
 
-            if (winHandle != 0)
+            if (dstHandle != 0)
             {
                 CopyDataStruct cds;
                 cds.dwData = (System.IntPtr)msgID;
@@ -36,10 +35,9 @@ namespace UFIDA.U8.Portal.Proxy.supports
                 // This uses the same ANSI byte count as WindowAdaptor.sendData, with one extra
                 // byte for the terminator.
                 cds.cbData = System.Text.Encoding.Default.GetBytes(strMsg).Length + 1;
-                int iRet = 0;
                 // SendMessage blocks until the target window has processed WM_COPYDATA. The return
                 // value is ignored.
-                iRet = SendMessage(winHandle, WM_COPYDATA, 0, ref cds);
+                SendMessage(dstHandle, WM_COPYDATA, 0, ref cds);
             }
         }
 
