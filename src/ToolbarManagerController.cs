@@ -86,7 +86,7 @@ namespace UFIDA.U8.Portal.Proxy
                 return;
             log.Debug("3.0");
             IDictionaryEnumerator ide = actionTable.GetEnumerator();
-            ActionQueue enActionQueue = new ActionQueue();
+            ActionQueue actionQueue = new ActionQueue();
 
 
             while (ide.MoveNext())
@@ -115,21 +115,21 @@ namespace UFIDA.U8.Portal.Proxy
                 }
                 _manager.Tools.Add(tool);
                 _manager.Tools[tool.Key].Tag = ia;
-                enActionQueue.Add(ia);
+                actionQueue.Add(ia);
                 tool.ToolClick += new ToolClickEventHandler(
                     buttonTool_ToolClick);
             }
             // Tools are placed by Index from 1 to the largest index. Indexes with no action are
             // skipped, and actions with index 0 or duplicate indexes are dropped or only the first
             // is kept.
-            for (int i = 1; i <= enActionQueue.MaxIndex; i++)
+            for (int i = 1; i <= actionQueue.MaxIndex; i++)
             {
-                VBAction vag = enActionQueue.GetKeybyIndex(i);
-                if (vag != null)
+                VBAction vbAction = actionQueue.GetActionByIndex(i);
+                if (vbAction != null)
                 {
                     // A plain VBAction is placed on its own VBAction toolbar.
-                    _manager.Toolbars[vag.GetType().ToString()].Tools.
-                    AddTool(vag.Id);
+                    _manager.Toolbars[vbAction.GetType().ToString()].Tools.
+                    AddTool(vbAction.Id);
                 }
 
             }
@@ -268,7 +268,7 @@ namespace UFIDA.U8.Portal.Proxy
         {
             private int _maxIndex = 0;
 
-            public UFIDA.U8.Portal.Proxy.Actions.VBAction GetKeybyIndex(int index)
+            public UFIDA.U8.Portal.Proxy.Actions.VBAction GetActionByIndex(int index)
             {
                 foreach (UFIDA.U8.Portal.Proxy.Actions.VBAction current in this)
                 {
@@ -284,12 +284,12 @@ namespace UFIDA.U8.Portal.Proxy
                 // Every VBAction, plain or of an action group, raises MaxIndex.
                 if (value is UFIDA.U8.Portal.Proxy.Actions.VBAction)
                 {
-                    UFIDA.U8.Portal.Proxy.Actions.VBAction vag =
+                    UFIDA.U8.Portal.Proxy.Actions.VBAction vbAction =
                         value as UFIDA.U8.Portal.Proxy.Actions.VBAction;
 
                     // MaxIndex keeps the largest Index seen. For example, adding indexes 2, 5 and
                     // 3 gives 5.
-                    _maxIndex = vag.Index > _maxIndex ? vag.Index : _maxIndex;
+                    _maxIndex = vbAction.Index > _maxIndex ? vbAction.Index : _maxIndex;
                 }
 
                 return base.Add(value);

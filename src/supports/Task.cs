@@ -114,8 +114,8 @@ namespace UFIDA.U8.Portal.Proxy.supports
 
             // The portal handle is passed to the business as a 32-bit int; IntPtr.ToInt32 throws
             // OverflowException for a handle value that does not fit.
-            int PortalHwnd = _advisor.MainFrame.Form.Handle.ToInt32();
-            _business.set_PortalHwnd(ref PortalHwnd);
+            int portalHwnd = _advisor.MainFrame.Form.Handle.ToInt32();
+            _business.set_PortalHwnd(ref portalHwnd);
 
             // Built only by the first task, from that task's main frame and advisor.
             if (_tmc == null)

@@ -90,27 +90,27 @@ namespace UFIDA.U8.Portal.Proxy.supports
         {
             if (ButtonChangeEx != null)
             {
-                ButtonChangeType changeType1 = ButtonChangeType.Any;
+                ButtonChangeType portalChangeType = ButtonChangeType.Any;
                 switch (changeType)
                 {
                     case VBButtonChangeType.vbButtonChangeTypeAny:
-                        changeType1 = ButtonChangeType.Any;
+                        portalChangeType = ButtonChangeType.Any;
                         break;
                     case VBButtonChangeType.vbButtonChangeTypeAdd:
-                        changeType1 = ButtonChangeType.Add;
+                        portalChangeType = ButtonChangeType.Add;
                         break;
                     case VBButtonChangeType.vbButtonChangeTypeModify:
-                        changeType1 = ButtonChangeType.Modify;
+                        portalChangeType = ButtonChangeType.Modify;
                         break;
                     case VBButtonChangeType.vbButtonChangeTypeRemove:
-                        changeType1 = ButtonChangeType.Remove;
+                        portalChangeType = ButtonChangeType.Remove;
                         break;
                     default:
-                        changeType1 = ButtonChangeType.Any;
+                        portalChangeType = ButtonChangeType.Any;
                         break;
 
                 }
-                ButtonChangeEx(changeType1, btnInfo);
+                ButtonChangeEx(portalChangeType, btnInfo);
             }
 
         }
@@ -137,27 +137,27 @@ namespace UFIDA.U8.Portal.Proxy.supports
         {
             if (ButtonsChange != null)
             {
-                ButtonChangeType changeType1 = ButtonChangeType.Any;
+                ButtonChangeType portalChangeType = ButtonChangeType.Any;
                 switch (changeType)
                 {
                     case VBButtonChangeType.vbButtonChangeTypeAny:
-                        changeType1 = ButtonChangeType.Any;
+                        portalChangeType = ButtonChangeType.Any;
                         break;
                     case VBButtonChangeType.vbButtonChangeTypeAdd:
-                        changeType1 = ButtonChangeType.Add;
+                        portalChangeType = ButtonChangeType.Add;
                         break;
                     case VBButtonChangeType.vbButtonChangeTypeModify:
-                        changeType1 = ButtonChangeType.Modify;
+                        portalChangeType = ButtonChangeType.Modify;
                         break;
                     case VBButtonChangeType.vbButtonChangeTypeRemove:
-                        changeType1 = ButtonChangeType.Remove;
+                        portalChangeType = ButtonChangeType.Remove;
                         break;
                     default:
-                        changeType1 = ButtonChangeType.Any;
+                        portalChangeType = ButtonChangeType.Any;
                         break;
 
                 }
-                ButtonsChange(changeType1, new ButtonInfoCollection(btnInfos));
+                ButtonsChange(portalChangeType, new ButtonInfoCollection(btnInfos));
             }
 
         }
